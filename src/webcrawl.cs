@@ -1,0 +1,62 @@
+using HtmlAgilityPack;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Net.Http;
+using System.Net;
+
+
+namespace professorinfo
+{
+    class webcrawl
+    {
+
+        public static Dictionary<int, prof> proff = new Dictionary<int, prof>();//all prof got from csie
+
+        public static async Task startcrawlerasync()
+        {
+            var url = "http://www.csie.isu.edu.tw/interface/showpage.php?dept_mno=80203e&dept_id=4&page_id=15033";
+            var http = new HttpClient();
+            WebClient webC = new WebClient();
+
+            var html = await http.GetStringAsync(url);
+
+
+            var htmlDoc = new HtmlDocument();
+            htmlDoc.LoadHtml(html);
+
+            // Only div elements whose id is exactly css_table count as staff entries; none found
+            // leaves the table empty.
+            List<HtmlNode> tables = htmlDoc.DocumentNode.Descendants("div").Where(node => node.GetAttributeValue("id", "").Equals("css_table")).ToList();
+
+            var prof_number = 0;
+            foreach (HtmlNode text in tables)
+            {
+
+                // Single() throws if an entry holds zero or more than one ul, so name and info
+                // only fill when each entry has exactly one list, and then both get the same text.
+                prof prof = new prof()
+                {
+                    name = text?.Descendants("ul")?.Single()?.InnerText,
+                    info = text?.Descendants("ul")?.FirstOrDefault()?.InnerText,
+                    img = text?.Descendants("img")?.FirstOrDefault()?.ChildAttributes("src")?.FirstOrDefault()?.Value,
+                    email = text?.Descendants("a")?.FirstOrDefault()?.ChildAttributes("href")?.FirstOrDefault()?.Value
+                };
+                // Keys run 0,1,2 in page order; a second call starts again at 0 on the shared
+                // table and Add throws on the duplicate key.
+                proff.Add(prof_number, prof);
+                prof_number++;
+            }
+        }
+        public class prof
+        {
+            public string name { set; get; }
+            public string img { set; get; }
+            public string info { set; get; }
+            public string email { set; get; }
+        }
+        public static string test = "this is test";
+
+    }
+}
