@@ -14,9 +14,10 @@ namespace professorinfo
 
         public static Dictionary<int, prof> proff = new Dictionary<int, prof>();//all prof got from csie
 
+        public static string url = "http://www.csie.isu.edu.tw/interface/showpage.php?dept_mno=80203e&dept_id=4&page_id=15033";
+
         public static async Task startcrawlerasync()
         {
-            var url = "http://www.csie.isu.edu.tw/interface/showpage.php?dept_mno=80203e&dept_id=4&page_id=15033";
             var http = new HttpClient();
             WebClient webC = new WebClient();
 
