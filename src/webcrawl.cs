@@ -31,21 +31,21 @@ namespace professorinfo
             // leaves the table empty.
             List<HtmlNode> tables = htmlDoc.DocumentNode.Descendants("div").Where(node => node.GetAttributeValue("id", "").Equals("css_table")).ToList();
 
+            proff.Clear();
             var prof_number = 0;
             foreach (HtmlNode text in tables)
             {
 
-                // Single() throws if an entry holds zero or more than one ul, so name and info
-                // only fill when each entry has exactly one list, and then both get the same text.
+                // name is the first list's first item and info that whole list; no list leaves both null.
                 prof prof = new prof()
                 {
-                    name = text?.Descendants("ul")?.Single()?.InnerText,
+                    name = text?.Descendants("ul")?.FirstOrDefault()?.Element("li")?.InnerText,
                     info = text?.Descendants("ul")?.FirstOrDefault()?.InnerText,
                     img = text?.Descendants("img")?.FirstOrDefault()?.ChildAttributes("src")?.FirstOrDefault()?.Value,
                     email = text?.Descendants("a")?.FirstOrDefault()?.ChildAttributes("href")?.FirstOrDefault()?.Value
                 };
                 // Keys run 0,1,2 in page order; a second call starts again at 0 on the shared
-                // table and Add throws on the duplicate key.
+                // table, which it empties first.
                 proff.Add(prof_number, prof);
                 prof_number++;
             }

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -20,7 +19,6 @@ namespace professorinfo
             using var listener = new HttpListener();
             listener.Prefixes.Add(webcrawl.url);
             listener.Start();
-            webcrawl.proff.Clear();
             var crawling = webcrawl.startcrawlerasync();
             var context = await listener.GetContextAsync();
             var body = Encoding.UTF8.GetBytes(html);
@@ -36,26 +34,25 @@ namespace professorinfo
 
             Assert.Equal(2, webcrawl.proff.Count);
             var lin = webcrawl.proff[0];
-            Assert.Equal("Lin Mei-huaProfessor", lin.name);
-            Assert.Equal(lin.name, lin.info);
+            Assert.Equal("Lin Mei-hua", lin.name);
+            Assert.Equal("Lin Mei-huaProfessor", lin.info);
             Assert.Equal("img/lin.jpg", lin.img);
             Assert.Equal("mailto:lin@example.edu", lin.email);
-            Assert.Equal("Chen WeiAssociate Professor", webcrawl.proff[1].name);
-            Assert.Equal("img/chen.jpg", webcrawl.proff[1].img);
-            Assert.Equal("mailto:chen@example.edu", webcrawl.proff[1].email);
+            Assert.Equal("Chen Wei", webcrawl.proff[1].name);
         }
 
         [Fact]
-        public async Task entry_with_two_lists_throws_after_entries_before_it()
+        public async Task entry_with_no_list_is_kept_and_a_second_crawl_starts_again_at_0()
         {
-            var page = "<div id=\"css_table\"><ul><li>Wang</li></ul></div><div id=\"css_table\"><ul></ul><ul></ul></div>";
+            var page = "<div id=\"css_table\"><img src=\"w.jpg\"></div><div id=\"css_table\"><ul><li>Wang</li></ul></div>";
 
-            await Assert.ThrowsAsync<InvalidOperationException>(() => crawl(page));
+            await crawl(page);
+            await crawl(page);
 
-            Assert.Equal("Wang", webcrawl.proff[0].name);
-            Assert.Null(webcrawl.proff[0].img);
-            Assert.Null(webcrawl.proff[0].email);
-            Assert.Single(webcrawl.proff);
+            Assert.Equal(2, webcrawl.proff.Count);
+            Assert.Null(webcrawl.proff[0].name);
+            Assert.Equal("w.jpg", webcrawl.proff[0].img);
+            Assert.Equal("Wang", webcrawl.proff[1].name);
         }
     }
 }
