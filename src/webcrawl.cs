@@ -33,16 +33,16 @@ namespace professorinfo
 
             proff.Clear();
             var prof_number = 0;
-            foreach (HtmlNode text in tables)
+            foreach (HtmlNode entry in tables)
             {
 
                 // name is the first list's first item and info that whole list; no list leaves both null.
                 prof prof = new prof()
                 {
-                    name = text?.Descendants("ul")?.FirstOrDefault()?.Element("li")?.InnerText,
-                    info = text?.Descendants("ul")?.FirstOrDefault()?.InnerText,
-                    img = text?.Descendants("img")?.FirstOrDefault()?.ChildAttributes("src")?.FirstOrDefault()?.Value,
-                    email = text?.Descendants("a")?.FirstOrDefault()?.ChildAttributes("href")?.FirstOrDefault()?.Value
+                    name = entry?.Descendants("ul")?.FirstOrDefault()?.Element("li")?.InnerText,
+                    info = entry?.Descendants("ul")?.FirstOrDefault()?.InnerText,
+                    img = entry?.Descendants("img")?.FirstOrDefault()?.ChildAttributes("src")?.FirstOrDefault()?.Value,
+                    email = entry?.Descendants("a")?.FirstOrDefault()?.ChildAttributes("href")?.FirstOrDefault()?.Value
                 };
                 // Keys run 0,1,2 in page order; a second call starts again at 0 on the shared
                 // table, which it empties first.
